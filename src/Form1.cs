@@ -1,0 +1,647 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Management;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using System.Text;
+using System.Windows.Forms;
+using SnmpSharpNet;
+
+namespace csharp_snmp
+{
+    public class Form1 : Form
+    {
+        private static string myip = "";
+
+        private static string mygateway = "";
+
+        private static string mymask = "";
+
+        private static int mymaskbits = 0;
+
+        private static string cmdpath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.System) + "\\cmd.exe";
+
+        private static string[] maskog = new string[] {"00000000","00000000","00000000","00000000"};
+
+        private int x;
+
+        public static string oid_2510 = "1.3.6.1.6.3.1.1.4.3";
+
+        public static string oid_3500 = "iso.3.6.1.4.1.53303.5.0.1";
+
+        private IContainer components;
+
+        private Label label1;
+
+        private Button button1;
+
+        private ProgressBar progressBar1;
+
+        public static void getMyIPmsg()
+        {
+            Process process = new Process();
+            process.StartInfo.FileName = cmdpath;
+            process.StartInfo.CreateNoWindow = true;
+            process.StartInfo.UseShellExecute = false;
+            process.StartInfo.RedirectStandardInput = true;
+            process.StartInfo.RedirectStandardOutput = true;
+            process.StartInfo.RedirectStandardError = true;
+            process.Start();
+            process.StandardInput.WriteLine("ipconfig");
+            process.StandardInput.AutoFlush = true;
+            // "exit" ends cmd, so ReadLine eventually returns null and WaitForExit returns.
+            process.StandardInput.WriteLine("exit");
+            StreamReader standardOutput = process.StandardOutput;
+            for (string text = ""; (text = standardOutput.ReadLine()) != null; )
+            {
+                if (text != "")
+                {
+                    // Matches the Chinese-language ipconfig labels for IPv4 address, default
+                    // gateway and subnet mask. With several adapters, the last matching line wins.
+                    if (text.Contains("IPv4 地址"))
+                    {
+                        string[] array = text.Split(new char[] { ':' });
+                        myip = array[1].Trim();
+                    }
+                    else if (text.Contains("默认网关"))
+                    {
+                        string[] array = text.Split(new char[] { ':' });
+                        mygateway = array[1].Trim();
+                    }
+                    else if (text.Contains("子网掩码"))
+                    {
+                        string[] array = text.Split(new char[] { ':' });
+                        mymask = array[1].Trim();
+                        int num = 0;
+                        string[] array2 = mymask.Split(new char[] { '.' });
+                        foreach (string s in array2)
+                        {
+                            for (byte b = byte.Parse(s); b != 0; b >>= 1)
+                            {
+                                num += (int)(b & 1);
+                            }
+                        }
+                        mymaskbits = num;
+                    }
+                }
+            }
+            process.WaitForExit();
+            process.Close();
+        }
+
+        /// <summary>
+        /// Returns only those gateways of all interfaces that answer a ping; each ping blocks until
+        /// it answers or times out.
+        /// </summary>
+        public static List<string> getMyGateIP()
+        {
+            List<string> list = new List<string>();
+            list.Clear();
+            NetworkInterface[] allNetworkInterfaces = NetworkInterface.GetAllNetworkInterfaces();
+            Ping ping = new Ping();
+            PingReply pingReply;
+            foreach (NetworkInterface networkInterface in allNetworkInterfaces)
+            {
+                IPInterfaceProperties iPProperties = networkInterface.GetIPProperties();
+                GatewayIPAddressInformationCollection gatewayAddresses = iPProperties.GatewayAddresses;
+                foreach (GatewayIPAddressInformation gatewayIPAddressInformation in gatewayAddresses)
+                {
+                    pingReply = ping.Send(gatewayIPAddressInformation.Address.ToString());
+                    if (pingReply.Status == IPStatus.Success)
+                    {
+                        list.Add(gatewayIPAddressInformation.Address.ToString());
+                    }
+                }
+            }
+            return list;
+        }
+
+        private void Form1_Load(object sender, System.EventArgs e)
+        {
+            GlobalClass.oids = new List<string>();
+            GlobalClass.models = new List<string>();
+            // Clears the stored device list first, so the settings file holds only what this run
+            // finds.
+            INIFileUtil.IniWriteConfValue("a3device", "devices", "");
+            GlobalClass.ok_ip.Clear();
+            GlobalClass.a3_ip.Clear();
+            progressBar1.Maximum = 100;
+            progressBar1.Minimum = 1;
+            progressBar1.Value = 1;
+            udpBroadcast();
+        }
+        public Form1()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The two lists are parallel: the OID at an index belongs to the model at the same index.
+        /// </summary>
+        public void setModelsAndOIDs()
+        {
+            GlobalClass.models.Clear();
+            GlobalClass.oids.Clear();
+            GlobalClass.models.Add("MC2510CDN");
+            GlobalClass.oids.Add("");
+            GlobalClass.models.Add("MC3500CDN");
+            GlobalClass.oids.Add("1.3.6.1.4.1.297.1.11.93.1.37.23.6.2");
+        }
+
+        private List<string> getNetAllIP()
+        {
+            List<string> list = new List<string>();
+            list.Clear();
+            Process process = new Process();
+            process.StartInfo.FileName = cmdpath;
+            process.StartInfo.CreateNoWindow = true;
+            process.StartInfo.UseShellExecute = false;
+            process.StartInfo.RedirectStandardInput = true;
+            process.StartInfo.RedirectStandardOutput = true;
+            process.StartInfo.RedirectStandardError = true;
+            process.Start();
+            process.StandardInput.WriteLine("arp -a");
+            process.StandardInput.AutoFlush = true;
+            process.StandardInput.WriteLine("exit");
+            StreamReader standardOutput = process.StandardOutput;
+            for (string text = ""; (text = standardOutput.ReadLine()) != null; )
+            {
+                if (text != "")
+                {
+                    // Only ARP entries of type "动态" (dynamic) are kept.
+                    if (!text.Contains("动态"))
+                    {
+                        continue;
+                    }
+                    int num = 0;
+                    string[] array = text.Split(new char[] { ' ' });
+                    for (int num2 = 0; num2 < array.Length; num2++)
+                    {
+                        if (array[num2].Length > 2 && num == 0)
+                        {
+                            list.Add(array[num2]);
+                            num++;
+                        }
+                    }
+                }
+            }
+            process.WaitForExit();
+            process.Close();
+            return list;
+        }
+
+        private void snmpCheck()
+        {
+        }
+
+        private void udpBroadcast()
+        {
+            getMyIPmsg();
+            GlobalClass.a3_ip.Clear();
+            GlobalClass.ok_ip.Clear();
+            byte[] array = ipstr2ipbyte(mymask);
+            byte[] array3 = ipstr2ipbyte(myip);
+            byte[] array4 = new byte[4];
+            for (int i = 0; i < 4; i++)
+            {
+                array4[i] = (byte)(array[i] & array3[i]);
+            }
+            int num;
+            // num is the number of addresses covered by the host bits inside the last octet. For
+            // /24, (32 - 24) % 8 == 0 gives 256; for /26, 6 bits give 64. Only subnets of /24 or
+            // smaller are pinged one by one; larger ones take the addresses already in the ARP
+            // cache.
+            if ((32 - mymaskbits) % 8 == 0)
+            {
+                num = (int)System.Math.Pow(2.0, 8.0);
+            }
+            else
+            {
+                num = (int)System.Math.Pow(2.0, ((32 - mymaskbits) % 8));
+            }
+            GlobalClass.maskNum = num;
+            if (mymaskbits >= 24)
+            {
+                progressBar1.Maximum = num;
+                progressBar1.Minimum = 0;
+                progressBar1.Value = 0;
+                for (int j = 0; j < num; j++)
+                {
+                    string hostNameOrAddress = (array4[0] & 255) + "." + (array4[1] & 255) + "." + (array4[2] & 255) + "." + (array4[3] + j);
+                    Ping ping = new Ping();
+                    ping.PingCompleted += myping_PingCompleted;
+                    ping.SendAsync(hostNameOrAddress, 200, null);
+                }
+            }
+            else
+            {
+                GlobalClass.ok_ip = getNetAllIP();
+                label1.Text = "查找完成";
+            }
+        }
+
+        private void pingips(object obj)
+        {
+            string hostNameOrAddress = obj as string;
+            Ping ping = new Ping();
+            ping.Send(hostNameOrAddress, 100);
+            System.Console.WriteLine("[" + System.DateTime.Now.ToString("HH:mm:ss ffffff") + "] " + hostNameOrAddress + " end");
+        }
+
+        private string getEnetIP(int ind, int ind2)
+        {
+            string text = "";
+            for (int i = 0; i < mymaskbits; i++)
+            {
+                text += "0";
+            }
+
+            for (int j = mymaskbits; j < 32; j++)
+            {
+                text += "1";
+            }
+
+            string text2 = "";
+            string[] array = new string[4] { "", "", "", "" };
+            for (int num3 = 0; num3 < 4; num3++)
+            {
+                array[num3] = text.Substring(num3 * 8, 8);
+            }
+
+            byte[] array2 = ipstr2ipbyte(mymask);
+            byte[] array3 = ipstr2ipbyte(myip);
+            byte[] array4 = new byte[4];
+            for (int num4 = 0; num4 < 4; num4++)
+            {
+                array4[num4] = (byte)(array2[num4] & array3[num4]);
+            }
+
+            byte b = (byte)((int)array4[0] + System.Convert.ToByte(array[0], 2));
+            byte b2 = (byte)((int)array4[1] + System.Convert.ToByte(array[1], 2));
+            byte b3 = (byte)((int)array4[2] + System.Convert.ToByte(array[2], 2));
+            byte b4 = (byte)((int)array4[3] + System.Convert.ToByte(array[3], 2));
+            text2 = b.ToString() + "." + b2 + "." + b3 + "." + b4;
+            return text2;
+        }
+
+        /// <summary>
+        /// Anything other than four dot-separated parts yields four zero bytes. A part above 255
+        /// makes Convert.ToByte throw.
+        /// </summary>
+        private byte[] ipstr2ipbyte(string ip)
+        {
+            byte[] array = new byte[4];
+            string[] array2 = ip.Split(new char[] { '.' });
+            if (4 == array2.Length)
+            {
+                for (int i = 0; i < 4; i++)
+                {
+                    array[i] = System.Convert.ToByte(array2[i]);
+                }
+            }
+
+            return array;
+        }
+
+        /// <summary>
+        /// Completions arrive on the UI thread because SendAsync was started from it, so the
+        /// progress bar and label can be touched here. x counts every completion, successful or
+        /// not. When x reaches maskNum, the label change starts the SNMP phase.
+        /// </summary>
+        private void myping_PingCompleted(object sender, PingCompletedEventArgs e)
+        {
+            x++;
+            progressBar1.Value += 1;
+            if (1 == x)
+            {
+                System.Console.WriteLine("[" + System.DateTime.Now.ToString("HH:mm:ss ffffff") + "] 1st reply");
+            }
+            else if (GlobalClass.maskNum == x)
+            {
+                System.Console.WriteLine("[" + System.DateTime.Now.ToString("HH:mm:ss ffffff") + "] last reply");
+                label1.Text = "查找完成";
+            }
+            else if (x > 1 && x < GlobalClass.maskNum)
+            {
+                System.Console.WriteLine("[" + System.DateTime.Now.ToString("HH:mm:ss ffffff") + "] mid reply");
+            }
+
+            if (IPStatus.Success == e.Reply.Status)
+            {
+                string text = e.Reply.Address.ToString();
+                // The own address, the gateway and duplicates are never queried.
+                if (!text.Equals(myip) && !text.Equals(mygateway) && !GlobalClass.ok_ip.Contains(text))
+                {
+                    System.Console.WriteLine("[" + System.DateTime.Now.ToString() + "] " + e.Reply.Address + " success");
+                    GlobalClass.ok_ip.Add(text);
+                }
+            }
+        }
+
+        public string getgate()
+        {
+            ManagementObjectCollection instances = new ManagementClass("Win32_NetworkAdapterConfiguration").GetInstances();
+            foreach (ManagementObject item in instances)
+            {
+                foreach (PropertyData property in item.Properties)
+                {
+                    System.Console.WriteLine(property.Name);
+                    if (!property.Name.Equals("DefaultIPGateway") || property.Value == null)
+                    {
+                        continue;
+                    }
+
+                    string[] array = property.Value as string[];
+                    string[] array2 = array;
+                    foreach (string text in array2)
+                    {
+                    }
+                }
+            }
+
+            return "";
+        }
+
+        public byte[] snmp_get(string request, string host, string community, string mibstring)
+        {
+            byte[] array = new byte[1024];
+            byte[] array2 = new byte[1024];
+            int num = community.Length;
+            char[] separator = new char[1] { '.' };
+            string[] array3 = mibstring.Split(separator);
+            int num2 = array3.Length;
+            int num3 = 0;
+            int count = num2;
+            // OID components above 127 take two bytes, 128 + n/128 followed by n % 128. For
+            // example, 297 becomes 130, 41. This covers values up to 16383; larger values make
+            // Convert.ToByte throw. num2 grows by one for each two-byte component.
+            for (int num4 = 0; num4 < count; num4++)
+            {
+                int num5 = System.Convert.ToInt16(array3[num4]);
+                if (num5 > 127)
+                {
+                    array2[num3] = System.Convert.ToByte(128 + num5 / 128);
+                    array2[num3 + 1] = System.Convert.ToByte(num5 - num5 / 128 * 128);
+                    num3 += 2;
+                    num2++;
+                }
+                else
+                {
+                    array2[num3] = System.Convert.ToByte(num5);
+                    num3++;
+                }
+            }
+
+            // Total message length. The fixed parts add up to 29 bytes plus the community length
+            // plus the OID content bytes (num2 - 1, because "1.3" packs into one byte). For
+            // community "public" and a six-component OID with no component above 127: 29 + 6 + 5 =
+            // 40.
+            int num6 = 29 + num + num2 - 1;
+            int num7 = 0;
+            // Every length is written as one byte (BER short form), so each length must stay below
+            // 128.
+            array[num7++] = 48;
+            array[num7++] = System.Convert.ToByte(num6 - 2);
+            array[num7++] = 2;
+            array[num7++] = 1;
+            array[num7++] = 0;
+            array[num7++] = 4;
+            array[num7++] = System.Convert.ToByte(num);
+            byte[] bytes = System.Text.Encoding.ASCII.GetBytes(community);
+            for (int num8 = 0; num8 < bytes.Length; num8++)
+            {
+                array[num7++] = bytes[num8];
+            }
+
+            // 160 is GetRequest; any other request string sends GetNextRequest (161). The version
+            // is 0 (SNMPv1) and the request id is fixed at 1.
+            if (request == "get")
+            {
+                array[num7++] = 160;
+            }
+            else
+            {
+                array[num7++] = 161;
+            }
+
+            array[num7++] = System.Convert.ToByte(20 + num2 - 1);
+            array[num7++] = 2;
+            array[num7++] = 4;
+            array[num7++] = 0;
+            array[num7++] = 0;
+            array[num7++] = 0;
+            array[num7++] = 1;
+            array[num7++] = 2;
+            array[num7++] = 1;
+            array[num7++] = 0;
+            array[num7++] = 2;
+            array[num7++] = 1;
+            array[num7++] = 0;
+            array[num7++] = 48;
+            array[num7++] = System.Convert.ToByte(6 + num2 - 1);
+            array[num7++] = 48;
+            array[num7++] = System.Convert.ToByte(6 + num2 - 1 - 2);
+            array[num7++] = 6;
+            array[num7++] = System.Convert.ToByte(num2 - 1);
+            array[num7++] = 43;
+            // Skips the first two encoded bytes because byte 43 above already holds the arcs "1.3"
+            // (40 * 1 + 3). mibstring must therefore start with "1.3" and have no leading dot.
+            for (int num9 = 2; num9 < num2; num9++)
+            {
+                array[num7++] = System.Convert.ToByte(array2[num9]);
+            }
+
+            array[num7++] = 5;
+            array[num7++] = 0;
+            Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+            socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 5000);
+            IPHostEntry iPHostEntry = Dns.Resolve(host);
+            IPEndPoint iPEndPoint = new IPEndPoint(iPHostEntry.AddressList[0], 161);
+            EndPoint endPoint = iPEndPoint;
+            socket.SendTo(array, num6, SocketFlags.None, iPEndPoint);
+            try
+            {
+                // The reply overwrites the request buffer. On a timeout after 5000 ms, the first
+                // byte is set to 0xFF; a real reply starts with 48 (a SEQUENCE).
+                socket.ReceiveFrom(array, ref endPoint);
+            }
+            catch (SocketException)
+            {
+                array[0] = byte.MaxValue;
+            }
+
+            return array;
+        }
+
+        private string InstanceToString(uint[] inst)
+        {
+            System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
+            uint[] array = inst;
+            foreach (uint num in array)
+            {
+                if (stringBuilder.Length == 0)
+                {
+                    stringBuilder.Append(num);
+                }
+                else
+                {
+                    stringBuilder.AppendFormat(".{0}", num);
+                }
+            }
+
+            return stringBuilder.ToString();
+        }
+
+        private string getNameTypeByIP(string strIP)
+        {
+            string result = string.Empty;
+            OctetString community = new OctetString("public");
+            AgentParameters aparams = new AgentParameters(community);
+            aparams.Version = SnmpVersion.Ver2;
+            IpAddress address = new IpAddress(strIP);
+            // Port 161, a 1000 ms timeout and one retry. Three values are asked for in one
+            // request, and their order fixes the VbList indexes read below.
+            UdpTarget udpTarget = new UdpTarget((IPAddress)address, 161, 1000, 1);
+            Pdu pdu = new Pdu(PduType.Get);
+            pdu.VbList.Add("1.3.6.1.2.1.25.3.2.1.2.1");
+            pdu.VbList.Add("1.3.6.1.4.1.2699.1.2.1.2.1.1.3.1");
+            pdu.VbList.Add(".1.3.6.1.2.1.1.5.0");
+            try
+            {
+                SnmpV2Packet snmpV2Packet = (SnmpV2Packet)udpTarget.Request(pdu, aparams);
+                if (snmpV2Packet == null)
+                {
+                    return "";
+                }
+
+                if (snmpV2Packet.Pdu.ErrorStatus != 0)
+                {
+                    return "";
+                }
+
+                string text = INIFileUtil.IniReadConfValue("a3device", "devices");
+                // 1.3.6.1.2.1.25.3.1.5 is the HOST-RESOURCES-MIB printer device type. A host is
+                // recorded only if it is a printer, its second value splits into exactly two lines
+                // with the first ending in "SYDALIA", and its sysName equals a known device name
+                // that also ends the second line.
+                if ("1.3.6.1.2.1.25.3.1.5".Equals(snmpV2Packet.Pdu.VbList[0].Value.ToString()))
+                {
+                    string text2 = snmpV2Packet.Pdu.VbList[2].Value.ToString();
+                    string[] array = snmpV2Packet.Pdu.VbList[1].Value.ToString().Split(new char[] { '\n' });
+                    if (2 == array.Length && array[0].EndsWith("SYDALIA"))
+                    {
+                        int num = GlobalClass.device_names.Length;
+                        for (int i = 0; i < num; i++)
+                        {
+                            if (text2.Equals(GlobalClass.device_names[i]) && array[1].EndsWith(GlobalClass.device_names[i]))
+                            {
+                                text = text + GlobalClass.device_names[i] + "(" + strIP + ");";
+                                INIFileUtil.IniWriteConfValue("a3device", "devices", text);
+                                i = num + 2;
+                            }
+                        }
+                    }
+                }
+            }
+            catch
+            {
+                udpTarget.Dispose();
+                // null only when the request throws; every other path returns an empty string.
+                return null;
+            }
+
+            udpTarget.Dispose();
+            return result;
+        }
+
+        private void button1_Click(object sender, System.EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Setting label1 to text containing "完成" is what starts the SNMP phase: both the ARP
+        /// branch of udpBroadcast and the last ping completion set it. Each collected address is
+        /// then queried in turn, and the form closes even when no host answered.
+        /// </summary>
+        private void label1_TextChanged(object sender, System.EventArgs e)
+        {
+            if (!label1.Text.Contains("完成"))
+            {
+                return;
+            }
+
+            System.Console.WriteLine("[" + System.DateTime.Now.ToString("HH:mm:ss ffffff") + "] ping end");
+            if (GlobalClass.ok_ip.Count > 0)
+            {
+                int count = GlobalClass.ok_ip.Count;
+                progressBar1.Maximum = count;
+                progressBar1.Minimum = 0;
+                progressBar1.Value = 0;
+                for (int i = 0; i < count; i++)
+                {
+                    getNameTypeByIP(GlobalClass.ok_ip[i]);
+                    progressBar1.Value += 1;
+                }
+            }
+
+            Close();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            label1 = new Label();
+            button1 = new Button();
+            progressBar1 = new ProgressBar();
+            SuspendLayout();
+            label1.AutoSize = true;
+            label1.Location = new Point(53, 88);
+            label1.Name = "label1";
+            label1.Size = new Size(143, 12);
+            label1.TabIndex = 1;
+            label1.Text = "正在搜索设备，请稍候...";
+            label1.TextChanged += label1_TextChanged;
+            button1.Location = new Point(293, 87);
+            button1.Name = "button1";
+            button1.Size = new Size(75, 23);
+            button1.TabIndex = 2;
+            button1.Text = "button1";
+            button1.UseVisualStyleBackColor = true;
+            button1.Visible = false;
+            button1.Click += button1_Click;
+            progressBar1.Location = new Point(54, 26);
+            progressBar1.Name = "progressBar1";
+            progressBar1.Size = new Size(302, 40);
+            progressBar1.TabIndex = 3;
+            base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 12f);
+            base.AutoScaleMode = AutoScaleMode.Font;
+            BackColor = System.Drawing.Color.LightCyan;
+            base.ClientSize = new System.Drawing.Size(401, 130);
+            base.Controls.Add(progressBar1);
+            base.Controls.Add(button1);
+            base.Controls.Add(label1);
+            MaximizeBox = false;
+            MinimizeBox = false;
+            base.Name = "Form1";
+            ShowIcon = false;
+            StartPosition = FormStartPosition.CenterScreen;
+            Text = "查找设备";
+            base.Load += Form1_Load;
+            ResumeLayout(false);
+            PerformLayout();
+        }
+    }
+}
