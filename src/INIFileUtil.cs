@@ -13,7 +13,7 @@ namespace csharp_snmp
 
         public static void IniWriteConfValue(string section, string key, string value)
         {
-            List<string> lines = File.Exists(path) ? new List<string>(File.ReadAllLines(path)) : new List<string>();
+            List<string> lines = readLines();
             int end;
             int i = find(lines, section, key, out end);
             if (i >= 0)
@@ -34,14 +34,15 @@ namespace csharp_snmp
 
         public static string IniReadConfValue(string section, string key)
         {
-            if (!File.Exists(path))
-            {
-                return "";
-            }
-            List<string> lines = new List<string>(File.ReadAllLines(path));
+            List<string> lines = readLines();
             int end;
             int i = find(lines, section, key, out end);
             return i < 0 ? "" : lines[i].Substring(lines[i].IndexOf('=') + 1).Trim();
+        }
+
+        private static List<string> readLines()
+        {
+            return File.Exists(path) ? new List<string>(File.ReadAllLines(path)) : new List<string>();
         }
 
         /// <summary>
