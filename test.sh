@@ -16,5 +16,11 @@ chmod -R a+rwX "$runner"
 trap 'stubs/lan down' EXIT
 stubs/lan up 24
 stubs/lan run mono "$runner/xunit.console.exe" "$runner/tests.dll" -notrait lan=16
+# The search as root, whose Mono pings through a raw socket: the ping of the broadcast address
+# completes with no Reply. Mono drops what a completion handler throws, so its trace is read.
+if ! LAN_USER_ID=0 MONO_ENV_OPTIONS=--trace=E:System.NullReferenceException timeout 120 stubs/lan run > "$runner/root.log" ||
+  grep -A3 NullReferenceException "$runner/root.log"; then
+  echo "FAILED: the search as root threw or did not end"; exit 1
+fi
 stubs/lan up 16
 stubs/lan run mono "$runner/xunit.console.exe" "$runner/tests.dll" -trait lan=16

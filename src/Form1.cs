@@ -310,7 +310,8 @@ namespace csharp_snmp
         /// <summary>
         /// Completions arrive on the UI thread because SendAsync was started from it, so the
         /// progress bar and label can be touched here. x counts every completion, successful or
-        /// not. When x reaches maskNum, the label change starts the SNMP phase.
+        /// not. When x reaches maskNum, the label change starts the SNMP phase, after this
+        /// completion's own address is recorded.
         /// </summary>
         private void myping_PingCompleted(object sender, PingCompletedEventArgs e)
         {
@@ -323,14 +324,14 @@ namespace csharp_snmp
             else if (GlobalClass.maskNum == x)
             {
                 System.Console.WriteLine("[" + System.DateTime.Now.ToString("HH:mm:ss ffffff") + "] last reply");
-                label1.Text = "查找完成";
             }
             else if (x > 1 && x < GlobalClass.maskNum)
             {
                 System.Console.WriteLine("[" + System.DateTime.Now.ToString("HH:mm:ss ffffff") + "] mid reply");
             }
 
-            if (IPStatus.Success == e.Reply.Status)
+            // A ping that fails with an error, as for the broadcast address, completes with no Reply.
+            if (e.Reply != null && IPStatus.Success == e.Reply.Status)
             {
                 string text = e.Reply.Address.ToString();
                 // The own address, the gateway and duplicates are never queried.
@@ -339,6 +340,12 @@ namespace csharp_snmp
                     System.Console.WriteLine("[" + System.DateTime.Now.ToString() + "] " + e.Reply.Address + " success");
                     GlobalClass.ok_ip.Add(text);
                 }
+            }
+
+            ((Ping)sender).Dispose();
+            if (GlobalClass.maskNum == x)
+            {
+                label1.Text = "查找完成";
             }
         }
 
@@ -474,6 +481,7 @@ namespace csharp_snmp
                 array[0] = byte.MaxValue;
             }
 
+            socket.Close();
             return array;
         }
 
