@@ -56,36 +56,36 @@ namespace csharp_snmp
             // "exit" ends cmd, so ReadLine eventually returns null and WaitForExit returns.
             process.StandardInput.WriteLine("exit");
             StreamReader standardOutput = process.StandardOutput;
-            for (string text = ""; (text = standardOutput.ReadLine()) != null; )
+            for (string line = ""; (line = standardOutput.ReadLine()) != null; )
             {
-                if (text != "")
+                if (line != "")
                 {
                     // Matches the Chinese-language ipconfig labels for IPv4 address, default
                     // gateway and subnet mask. With several adapters, the last matching line wins.
-                    if (text.Contains("IPv4 地址"))
+                    if (line.Contains("IPv4 地址"))
                     {
-                        string[] array = text.Split(new char[] { ':' });
-                        myip = array[1].Trim();
+                        string[] parts = line.Split(new char[] { ':' });
+                        myip = parts[1].Trim();
                     }
-                    else if (text.Contains("默认网关"))
+                    else if (line.Contains("默认网关"))
                     {
-                        string[] array = text.Split(new char[] { ':' });
-                        mygateway = array[1].Trim();
+                        string[] parts = line.Split(new char[] { ':' });
+                        mygateway = parts[1].Trim();
                     }
-                    else if (text.Contains("子网掩码"))
+                    else if (line.Contains("子网掩码"))
                     {
-                        string[] array = text.Split(new char[] { ':' });
-                        mymask = array[1].Trim();
-                        int num = 0;
-                        string[] array2 = mymask.Split(new char[] { '.' });
-                        foreach (string s in array2)
+                        string[] parts = line.Split(new char[] { ':' });
+                        mymask = parts[1].Trim();
+                        int bits = 0;
+                        string[] octets = mymask.Split(new char[] { '.' });
+                        foreach (string octet in octets)
                         {
-                            for (byte b = byte.Parse(s); b != 0; b >>= 1)
+                            for (byte b = byte.Parse(octet); b != 0; b >>= 1)
                             {
-                                num += (int)(b & 1);
+                                bits += (int)(b & 1);
                             }
                         }
-                        mymaskbits = num;
+                        mymaskbits = bits;
                     }
                 }
             }
@@ -99,25 +99,25 @@ namespace csharp_snmp
         /// </summary>
         public static List<string> getMyGateIP()
         {
-            List<string> list = new List<string>();
-            list.Clear();
+            List<string> gateways = new List<string>();
+            gateways.Clear();
             NetworkInterface[] allNetworkInterfaces = NetworkInterface.GetAllNetworkInterfaces();
             Ping ping = new Ping();
             PingReply pingReply;
             foreach (NetworkInterface networkInterface in allNetworkInterfaces)
             {
-                IPInterfaceProperties iPProperties = networkInterface.GetIPProperties();
-                GatewayIPAddressInformationCollection gatewayAddresses = iPProperties.GatewayAddresses;
-                foreach (GatewayIPAddressInformation gatewayIPAddressInformation in gatewayAddresses)
+                IPInterfaceProperties ipProperties = networkInterface.GetIPProperties();
+                GatewayIPAddressInformationCollection gatewayAddresses = ipProperties.GatewayAddresses;
+                foreach (GatewayIPAddressInformation gateway in gatewayAddresses)
                 {
-                    pingReply = ping.Send(gatewayIPAddressInformation.Address.ToString());
+                    pingReply = ping.Send(gateway.Address.ToString());
                     if (pingReply.Status == IPStatus.Success)
                     {
-                        list.Add(gatewayIPAddressInformation.Address.ToString());
+                        gateways.Add(gateway.Address.ToString());
                     }
                 }
             }
-            return list;
+            return gateways;
         }
 
         private void Form1_Load(object sender, System.EventArgs e)
@@ -154,8 +154,8 @@ namespace csharp_snmp
 
         private List<string> getNetAllIP()
         {
-            List<string> list = new List<string>();
-            list.Clear();
+            List<string> hosts = new List<string>();
+            hosts.Clear();
             Process process = new Process();
             process.StartInfo.FileName = cmdpath;
             process.StartInfo.CreateNoWindow = true;
@@ -168,30 +168,30 @@ namespace csharp_snmp
             process.StandardInput.AutoFlush = true;
             process.StandardInput.WriteLine("exit");
             StreamReader standardOutput = process.StandardOutput;
-            for (string text = ""; (text = standardOutput.ReadLine()) != null; )
+            for (string line = ""; (line = standardOutput.ReadLine()) != null; )
             {
-                if (text != "")
+                if (line != "")
                 {
                     // Only ARP entries of type "动态" (dynamic) are kept.
-                    if (!text.Contains("动态"))
+                    if (!line.Contains("动态"))
                     {
                         continue;
                     }
-                    int num = 0;
-                    string[] array = text.Split(new char[] { ' ' });
-                    for (int num2 = 0; num2 < array.Length; num2++)
+                    int found = 0;
+                    string[] fields = line.Split(new char[] { ' ' });
+                    for (int i = 0; i < fields.Length; i++)
                     {
-                        if (array[num2].Length > 2 && num == 0)
+                        if (fields[i].Length > 2 && found == 0)
                         {
-                            list.Add(array[num2]);
-                            num++;
+                            hosts.Add(fields[i]);
+                            found++;
                         }
                     }
                 }
             }
             process.WaitForExit();
             process.Close();
-            return list;
+            return hosts;
         }
 
         private void snmpCheck()
