@@ -203,35 +203,35 @@ namespace csharp_snmp
             getMyIPmsg();
             GlobalClass.a3_ip.Clear();
             GlobalClass.ok_ip.Clear();
-            byte[] array = ipstr2ipbyte(mymask);
-            byte[] array3 = ipstr2ipbyte(myip);
-            byte[] array4 = new byte[4];
+            byte[] maskBytes = ipstr2ipbyte(mymask);
+            byte[] ipBytes = ipstr2ipbyte(myip);
+            byte[] network = new byte[4];
             for (int i = 0; i < 4; i++)
             {
-                array4[i] = (byte)(array[i] & array3[i]);
+                network[i] = (byte)(maskBytes[i] & ipBytes[i]);
             }
-            int num;
-            // num is the number of addresses covered by the host bits inside the last octet. For
-            // /24, (32 - 24) % 8 == 0 gives 256; for /26, 6 bits give 64. Only subnets of /24 or
-            // smaller are pinged one by one; larger ones take the addresses already in the ARP
+            int hostCount;
+            // hostCount is the number of addresses covered by the host bits inside the last octet.
+            // For /24, (32 - 24) % 8 == 0 gives 256; for /26, 6 bits give 64. Only subnets of /24
+            // or smaller are pinged one by one; larger ones take the addresses already in the ARP
             // cache.
             if ((32 - mymaskbits) % 8 == 0)
             {
-                num = (int)System.Math.Pow(2.0, 8.0);
+                hostCount = (int)System.Math.Pow(2.0, 8.0);
             }
             else
             {
-                num = (int)System.Math.Pow(2.0, ((32 - mymaskbits) % 8));
+                hostCount = (int)System.Math.Pow(2.0, ((32 - mymaskbits) % 8));
             }
-            GlobalClass.maskNum = num;
+            GlobalClass.maskNum = hostCount;
             if (mymaskbits >= 24)
             {
-                progressBar1.Maximum = num;
+                progressBar1.Maximum = hostCount;
                 progressBar1.Minimum = 0;
                 progressBar1.Value = 0;
-                for (int j = 0; j < num; j++)
+                for (int j = 0; j < hostCount; j++)
                 {
-                    string hostNameOrAddress = (array4[0] & 255) + "." + (array4[1] & 255) + "." + (array4[2] & 255) + "." + (array4[3] + j);
+                    string hostNameOrAddress = (network[0] & 255) + "." + (network[1] & 255) + "." + (network[2] & 255) + "." + (network[3] + j);
                     Ping ping = new Ping();
                     ping.PingCompleted += myping_PingCompleted;
                     ping.SendAsync(hostNameOrAddress, 200, null);
@@ -254,36 +254,36 @@ namespace csharp_snmp
 
         private string getEnetIP(int ind, int ind2)
         {
-            string text = "";
+            string hostBits = "";
             for (int i = 0; i < mymaskbits; i++)
             {
-                text += "0";
+                hostBits += "0";
             }
 
             for (int j = mymaskbits; j < 32; j++)
             {
-                text += "1";
+                hostBits += "1";
             }
 
             string text2 = "";
-            string[] array = new string[4] { "", "", "", "" };
-            for (int num3 = 0; num3 < 4; num3++)
+            string[] hostOctets = new string[4] { "", "", "", "" };
+            for (int i = 0; i < 4; i++)
             {
-                array[num3] = text.Substring(num3 * 8, 8);
+                hostOctets[i] = hostBits.Substring(i * 8, 8);
             }
 
-            byte[] array2 = ipstr2ipbyte(mymask);
-            byte[] array3 = ipstr2ipbyte(myip);
-            byte[] array4 = new byte[4];
-            for (int num4 = 0; num4 < 4; num4++)
+            byte[] maskBytes = ipstr2ipbyte(mymask);
+            byte[] ipBytes = ipstr2ipbyte(myip);
+            byte[] network = new byte[4];
+            for (int i = 0; i < 4; i++)
             {
-                array4[num4] = (byte)(array2[num4] & array3[num4]);
+                network[i] = (byte)(maskBytes[i] & ipBytes[i]);
             }
 
-            byte b = (byte)((int)array4[0] + System.Convert.ToByte(array[0], 2));
-            byte b2 = (byte)((int)array4[1] + System.Convert.ToByte(array[1], 2));
-            byte b3 = (byte)((int)array4[2] + System.Convert.ToByte(array[2], 2));
-            byte b4 = (byte)((int)array4[3] + System.Convert.ToByte(array[3], 2));
+            byte b = (byte)((int)network[0] + System.Convert.ToByte(hostOctets[0], 2));
+            byte b2 = (byte)((int)network[1] + System.Convert.ToByte(hostOctets[1], 2));
+            byte b3 = (byte)((int)network[2] + System.Convert.ToByte(hostOctets[2], 2));
+            byte b4 = (byte)((int)network[3] + System.Convert.ToByte(hostOctets[3], 2));
             text2 = b.ToString() + "." + b2 + "." + b3 + "." + b4;
             return text2;
         }
@@ -294,17 +294,17 @@ namespace csharp_snmp
         /// </summary>
         private byte[] ipstr2ipbyte(string ip)
         {
-            byte[] array = new byte[4];
-            string[] array2 = ip.Split(new char[] { '.' });
-            if (4 == array2.Length)
+            byte[] bytes = new byte[4];
+            string[] parts = ip.Split(new char[] { '.' });
+            if (4 == parts.Length)
             {
                 for (int i = 0; i < 4; i++)
                 {
-                    array[i] = System.Convert.ToByte(array2[i]);
+                    bytes[i] = System.Convert.ToByte(parts[i]);
                 }
             }
 
-            return array;
+            return bytes;
         }
 
         /// <summary>
@@ -333,12 +333,12 @@ namespace csharp_snmp
             // A ping that fails with an error, as for the broadcast address, completes with no Reply.
             if (e.Reply != null && IPStatus.Success == e.Reply.Status)
             {
-                string text = e.Reply.Address.ToString();
+                string address = e.Reply.Address.ToString();
                 // The own address, the gateway and duplicates are never queried.
-                if (!text.Equals(myip) && !text.Equals(mygateway) && !GlobalClass.ok_ip.Contains(text))
+                if (!address.Equals(myip) && !address.Equals(mygateway) && !GlobalClass.ok_ip.Contains(address))
                 {
                     System.Console.WriteLine("[" + System.DateTime.Now.ToString() + "] " + e.Reply.Address + " success");
-                    GlobalClass.ok_ip.Add(text);
+                    GlobalClass.ok_ip.Add(address);
                 }
             }
 
@@ -362,9 +362,8 @@ namespace csharp_snmp
                         continue;
                     }
 
-                    string[] array = property.Value as string[];
-                    string[] array2 = array;
-                    foreach (string text in array2)
+                    string[] gateways = property.Value as string[];
+                    foreach (string gateway in gateways)
                     {
                     }
                 }
@@ -488,16 +487,15 @@ namespace csharp_snmp
         private string InstanceToString(uint[] inst)
         {
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
-            uint[] array = inst;
-            foreach (uint num in array)
+            foreach (uint arc in inst)
             {
                 if (stringBuilder.Length == 0)
                 {
-                    stringBuilder.Append(num);
+                    stringBuilder.Append(arc);
                 }
                 else
                 {
-                    stringBuilder.AppendFormat(".{0}", num);
+                    stringBuilder.AppendFormat(".{0}", arc);
                 }
             }
 
@@ -531,25 +529,25 @@ namespace csharp_snmp
                     return "";
                 }
 
-                string text = INIFileUtil.IniReadConfValue("a3device", "devices");
+                string devices = INIFileUtil.IniReadConfValue("a3device", "devices");
                 // 1.3.6.1.2.1.25.3.1.5 is the HOST-RESOURCES-MIB printer device type. A host is
                 // recorded only if it is a printer, its second value splits into exactly two lines
                 // with the first ending in "SYDALIA", and its sysName equals a known device name
                 // that also ends the second line.
                 if ("1.3.6.1.2.1.25.3.1.5".Equals(snmpV2Packet.Pdu.VbList[0].Value.ToString()))
                 {
-                    string text2 = snmpV2Packet.Pdu.VbList[2].Value.ToString();
-                    string[] array = snmpV2Packet.Pdu.VbList[1].Value.ToString().Split(new char[] { '\n' });
-                    if (2 == array.Length && array[0].EndsWith("SYDALIA"))
+                    string sysName = snmpV2Packet.Pdu.VbList[2].Value.ToString();
+                    string[] lines = snmpV2Packet.Pdu.VbList[1].Value.ToString().Split(new char[] { '\n' });
+                    if (2 == lines.Length && lines[0].EndsWith("SYDALIA"))
                     {
-                        int num = GlobalClass.device_names.Length;
-                        for (int i = 0; i < num; i++)
+                        int count = GlobalClass.device_names.Length;
+                        for (int i = 0; i < count; i++)
                         {
-                            if (text2.Equals(GlobalClass.device_names[i]) && array[1].EndsWith(GlobalClass.device_names[i]))
+                            if (sysName.Equals(GlobalClass.device_names[i]) && lines[1].EndsWith(GlobalClass.device_names[i]))
                             {
-                                text = text + GlobalClass.device_names[i] + "(" + strIP + ");";
-                                INIFileUtil.IniWriteConfValue("a3device", "devices", text);
-                                i = num + 2;
+                                devices = devices + GlobalClass.device_names[i] + "(" + strIP + ");";
+                                INIFileUtil.IniWriteConfValue("a3device", "devices", devices);
+                                i = count + 2;
                             }
                         }
                     }
