@@ -27,7 +27,7 @@ namespace csharp_snmp
 
         private static string[] maskog = new string[] {"00000000","00000000","00000000","00000000"};
 
-        private int x;
+        private int completedPings;
 
         public static string oid_2510 = "1.3.6.1.6.3.1.1.4.3";
 
@@ -132,7 +132,7 @@ namespace csharp_snmp
             progressBar1.Maximum = 100;
             progressBar1.Minimum = 1;
             progressBar1.Value = 1;
-            udpBroadcast();
+            findHosts();
         }
         public Form1()
         {
@@ -198,7 +198,7 @@ namespace csharp_snmp
         {
         }
 
-        private void udpBroadcast()
+        private void findHosts()
         {
             getMyIPmsg();
             GlobalClass.a3_ip.Clear();
@@ -252,7 +252,7 @@ namespace csharp_snmp
             System.Console.WriteLine("[" + System.DateTime.Now.ToString("HH:mm:ss ffffff") + "] " + hostNameOrAddress + " end");
         }
 
-        private string getEnetIP(int ind, int ind2)
+        private string getBroadcastIP(int ind, int ind2)
         {
             string hostBits = "";
             for (int i = 0; i < mymaskbits; i++)
@@ -309,23 +309,23 @@ namespace csharp_snmp
 
         /// <summary>
         /// Completions arrive on the UI thread because SendAsync was started from it, so the
-        /// progress bar and label can be touched here. x counts every completion, successful or
-        /// not. When x reaches maskNum, the label change starts the SNMP phase, after this
-        /// completion's own address is recorded.
+        /// progress bar and label can be touched here. completedPings counts every completion,
+        /// successful or not. When it reaches maskNum, the label change starts the SNMP phase,
+        /// after this completion's own address is recorded.
         /// </summary>
         private void myping_PingCompleted(object sender, PingCompletedEventArgs e)
         {
-            x++;
+            completedPings++;
             progressBar1.Value += 1;
-            if (1 == x)
+            if (1 == completedPings)
             {
                 System.Console.WriteLine("[" + System.DateTime.Now.ToString("HH:mm:ss ffffff") + "] 1st reply");
             }
-            else if (GlobalClass.maskNum == x)
+            else if (GlobalClass.maskNum == completedPings)
             {
                 System.Console.WriteLine("[" + System.DateTime.Now.ToString("HH:mm:ss ffffff") + "] last reply");
             }
-            else if (x > 1 && x < GlobalClass.maskNum)
+            else if (completedPings > 1 && completedPings < GlobalClass.maskNum)
             {
                 System.Console.WriteLine("[" + System.DateTime.Now.ToString("HH:mm:ss ffffff") + "] mid reply");
             }
@@ -343,7 +343,7 @@ namespace csharp_snmp
             }
 
             ((Ping)sender).Dispose();
-            if (GlobalClass.maskNum == x)
+            if (GlobalClass.maskNum == completedPings)
             {
                 label1.Text = "查找完成";
             }
@@ -570,7 +570,7 @@ namespace csharp_snmp
 
         /// <summary>
         /// Setting label1 to text containing "完成" is what starts the SNMP phase: both the ARP
-        /// branch of udpBroadcast and the last ping completion set it. Each collected address is
+        /// branch of findHosts and the last ping completion set it. Each collected address is
         /// then queried in turn, and the form closes even when no host answered.
         /// </summary>
         private void label1_TextChanged(object sender, System.EventArgs e)
