@@ -374,114 +374,114 @@ namespace csharp_snmp
 
         public byte[] snmp_get(string request, string host, string community, string mibstring)
         {
-            byte[] array = new byte[1024];
-            byte[] array2 = new byte[1024];
-            int num = community.Length;
+            byte[] packet = new byte[1024];
+            byte[] oidBytes = new byte[1024];
+            int communityLength = community.Length;
             char[] separator = new char[1] { '.' };
-            string[] array3 = mibstring.Split(separator);
-            int num2 = array3.Length;
-            int num3 = 0;
-            int count = num2;
+            string[] arcs = mibstring.Split(separator);
+            int oidLength = arcs.Length;
+            int next = 0;
+            int arcCount = oidLength;
             // OID components above 127 take two bytes, 128 + n/128 followed by n % 128. For
             // example, 297 becomes 130, 41. This covers values up to 16383; larger values make
-            // Convert.ToByte throw. num2 grows by one for each two-byte component.
-            for (int num4 = 0; num4 < count; num4++)
+            // Convert.ToByte throw. oidLength grows by one for each two-byte component.
+            for (int i = 0; i < arcCount; i++)
             {
-                int num5 = System.Convert.ToInt16(array3[num4]);
-                if (num5 > 127)
+                int arc = System.Convert.ToInt16(arcs[i]);
+                if (arc > 127)
                 {
-                    array2[num3] = System.Convert.ToByte(128 + num5 / 128);
-                    array2[num3 + 1] = System.Convert.ToByte(num5 - num5 / 128 * 128);
-                    num3 += 2;
-                    num2++;
+                    oidBytes[next] = System.Convert.ToByte(128 + arc / 128);
+                    oidBytes[next + 1] = System.Convert.ToByte(arc - arc / 128 * 128);
+                    next += 2;
+                    oidLength++;
                 }
                 else
                 {
-                    array2[num3] = System.Convert.ToByte(num5);
-                    num3++;
+                    oidBytes[next] = System.Convert.ToByte(arc);
+                    next++;
                 }
             }
 
             // Total message length. The fixed parts add up to 29 bytes plus the community length
-            // plus the OID content bytes (num2 - 1, because "1.3" packs into one byte). For
+            // plus the OID content bytes (oidLength - 1, because "1.3" packs into one byte). For
             // community "public" and a six-component OID with no component above 127: 29 + 6 + 5 =
             // 40.
-            int num6 = 29 + num + num2 - 1;
-            int num7 = 0;
+            int messageLength = 29 + communityLength + oidLength - 1;
+            int pos = 0;
             // Every length is written as one byte (BER short form), so each length must stay below
             // 128.
-            array[num7++] = 48;
-            array[num7++] = System.Convert.ToByte(num6 - 2);
-            array[num7++] = 2;
-            array[num7++] = 1;
-            array[num7++] = 0;
-            array[num7++] = 4;
-            array[num7++] = System.Convert.ToByte(num);
-            byte[] bytes = System.Text.Encoding.ASCII.GetBytes(community);
-            for (int num8 = 0; num8 < bytes.Length; num8++)
+            packet[pos++] = 48;
+            packet[pos++] = System.Convert.ToByte(messageLength - 2);
+            packet[pos++] = 2;
+            packet[pos++] = 1;
+            packet[pos++] = 0;
+            packet[pos++] = 4;
+            packet[pos++] = System.Convert.ToByte(communityLength);
+            byte[] communityBytes = System.Text.Encoding.ASCII.GetBytes(community);
+            for (int i = 0; i < communityBytes.Length; i++)
             {
-                array[num7++] = bytes[num8];
+                packet[pos++] = communityBytes[i];
             }
 
             // 160 is GetRequest; any other request string sends GetNextRequest (161). The version
             // is 0 (SNMPv1) and the request id is fixed at 1.
             if (request == "get")
             {
-                array[num7++] = 160;
+                packet[pos++] = 160;
             }
             else
             {
-                array[num7++] = 161;
+                packet[pos++] = 161;
             }
 
-            array[num7++] = System.Convert.ToByte(20 + num2 - 1);
-            array[num7++] = 2;
-            array[num7++] = 4;
-            array[num7++] = 0;
-            array[num7++] = 0;
-            array[num7++] = 0;
-            array[num7++] = 1;
-            array[num7++] = 2;
-            array[num7++] = 1;
-            array[num7++] = 0;
-            array[num7++] = 2;
-            array[num7++] = 1;
-            array[num7++] = 0;
-            array[num7++] = 48;
-            array[num7++] = System.Convert.ToByte(6 + num2 - 1);
-            array[num7++] = 48;
-            array[num7++] = System.Convert.ToByte(6 + num2 - 1 - 2);
-            array[num7++] = 6;
-            array[num7++] = System.Convert.ToByte(num2 - 1);
-            array[num7++] = 43;
+            packet[pos++] = System.Convert.ToByte(20 + oidLength - 1);
+            packet[pos++] = 2;
+            packet[pos++] = 4;
+            packet[pos++] = 0;
+            packet[pos++] = 0;
+            packet[pos++] = 0;
+            packet[pos++] = 1;
+            packet[pos++] = 2;
+            packet[pos++] = 1;
+            packet[pos++] = 0;
+            packet[pos++] = 2;
+            packet[pos++] = 1;
+            packet[pos++] = 0;
+            packet[pos++] = 48;
+            packet[pos++] = System.Convert.ToByte(6 + oidLength - 1);
+            packet[pos++] = 48;
+            packet[pos++] = System.Convert.ToByte(6 + oidLength - 1 - 2);
+            packet[pos++] = 6;
+            packet[pos++] = System.Convert.ToByte(oidLength - 1);
+            packet[pos++] = 43;
             // Skips the first two encoded bytes because byte 43 above already holds the arcs "1.3"
             // (40 * 1 + 3). mibstring must therefore start with "1.3" and have no leading dot.
-            for (int num9 = 2; num9 < num2; num9++)
+            for (int i = 2; i < oidLength; i++)
             {
-                array[num7++] = System.Convert.ToByte(array2[num9]);
+                packet[pos++] = System.Convert.ToByte(oidBytes[i]);
             }
 
-            array[num7++] = 5;
-            array[num7++] = 0;
+            packet[pos++] = 5;
+            packet[pos++] = 0;
             Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 5000);
-            IPHostEntry iPHostEntry = Dns.Resolve(host);
-            IPEndPoint iPEndPoint = new IPEndPoint(iPHostEntry.AddressList[0], 161);
-            EndPoint endPoint = iPEndPoint;
-            socket.SendTo(array, num6, SocketFlags.None, iPEndPoint);
+            IPHostEntry hostEntry = Dns.Resolve(host);
+            IPEndPoint agentEndPoint = new IPEndPoint(hostEntry.AddressList[0], 161);
+            EndPoint endPoint = agentEndPoint;
+            socket.SendTo(packet, messageLength, SocketFlags.None, agentEndPoint);
             try
             {
                 // The reply overwrites the request buffer. On a timeout after 5000 ms, the first
                 // byte is set to 0xFF; a real reply starts with 48 (a SEQUENCE).
-                socket.ReceiveFrom(array, ref endPoint);
+                socket.ReceiveFrom(packet, ref endPoint);
             }
             catch (SocketException)
             {
-                array[0] = byte.MaxValue;
+                packet[0] = byte.MaxValue;
             }
 
             socket.Close();
-            return array;
+            return packet;
         }
 
         private string InstanceToString(uint[] inst)
