@@ -82,7 +82,7 @@ namespace csharp_snmp
                         {
                             for (byte b = byte.Parse(octet); b != 0; b >>= 1)
                             {
-                                bits += (int)(b & 1);
+                                bits += b & 1;
                             }
                         }
                         mymaskbits = bits;
@@ -106,9 +106,7 @@ namespace csharp_snmp
             PingReply pingReply;
             foreach (NetworkInterface networkInterface in allNetworkInterfaces)
             {
-                IPInterfaceProperties ipProperties = networkInterface.GetIPProperties();
-                GatewayIPAddressInformationCollection gatewayAddresses = ipProperties.GatewayAddresses;
-                foreach (GatewayIPAddressInformation gateway in gatewayAddresses)
+                foreach (GatewayIPAddressInformation gateway in networkInterface.GetIPProperties().GatewayAddresses)
                 {
                     pingReply = ping.Send(gateway.Address.ToString());
                     if (pingReply.Status == IPStatus.Success)
@@ -265,7 +263,6 @@ namespace csharp_snmp
                 hostBits += "1";
             }
 
-            string text2 = "";
             string[] hostOctets = new string[4] { "", "", "", "" };
             for (int i = 0; i < 4; i++)
             {
@@ -280,12 +277,11 @@ namespace csharp_snmp
                 network[i] = (byte)(maskBytes[i] & ipBytes[i]);
             }
 
-            byte b = (byte)((int)network[0] + System.Convert.ToByte(hostOctets[0], 2));
-            byte b2 = (byte)((int)network[1] + System.Convert.ToByte(hostOctets[1], 2));
-            byte b3 = (byte)((int)network[2] + System.Convert.ToByte(hostOctets[2], 2));
-            byte b4 = (byte)((int)network[3] + System.Convert.ToByte(hostOctets[3], 2));
-            text2 = b.ToString() + "." + b2 + "." + b3 + "." + b4;
-            return text2;
+            byte b = (byte)(network[0] + System.Convert.ToByte(hostOctets[0], 2));
+            byte b2 = (byte)(network[1] + System.Convert.ToByte(hostOctets[1], 2));
+            byte b3 = (byte)(network[2] + System.Convert.ToByte(hostOctets[2], 2));
+            byte b4 = (byte)(network[3] + System.Convert.ToByte(hostOctets[3], 2));
+            return b.ToString() + "." + b2 + "." + b3 + "." + b4;
         }
 
         /// <summary>
@@ -377,8 +373,7 @@ namespace csharp_snmp
             byte[] packet = new byte[1024];
             byte[] oidBytes = new byte[1024];
             int communityLength = community.Length;
-            char[] separator = new char[1] { '.' };
-            string[] arcs = mibstring.Split(separator);
+            string[] arcs = mibstring.Split(new char[] { '.' });
             int oidLength = arcs.Length;
             int next = 0;
             int arcCount = oidLength;
@@ -458,7 +453,7 @@ namespace csharp_snmp
             // (40 * 1 + 3). mibstring must therefore start with "1.3" and have no leading dot.
             for (int i = 2; i < oidLength; i++)
             {
-                packet[pos++] = System.Convert.ToByte(oidBytes[i]);
+                packet[pos++] = oidBytes[i];
             }
 
             packet[pos++] = 5;
@@ -504,7 +499,6 @@ namespace csharp_snmp
 
         private string getNameTypeByIP(string strIP)
         {
-            string result = string.Empty;
             OctetString community = new OctetString("public");
             AgentParameters aparams = new AgentParameters(community);
             aparams.Version = SnmpVersion.Ver2;
@@ -561,7 +555,7 @@ namespace csharp_snmp
             }
 
             udpTarget.Dispose();
-            return result;
+            return string.Empty;
         }
 
         private void button1_Click(object sender, System.EventArgs e)
